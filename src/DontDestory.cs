@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DontDestory : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	    DontDestroyOnLoad(this.gameObject);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}

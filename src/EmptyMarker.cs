@@ -1,0 +1,6 @@
+/// <summary>
+/// Has no members and is used by none of the code here.
+/// </summary>
+internal class EmptyMarker
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Obj_NoRemove : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		DontDestroyOnLoad(this.gameObject);
+	}
+}

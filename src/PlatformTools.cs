@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class PlatformTools
+{
+	public static AndroidJavaObject Current()
+	{
+		if(Application.platform==RuntimePlatform.Android)
+		{
+			return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+		}
+		else
+		{
+			return null;
+		}
+	}
+
+	public static string getPackageName()
+	{
+		return Current().Call<string>("getPackageName");
+	}
+	
+	public static void OnRateUs()
+    {
+		Application.OpenURL ("market://details?id=" + getPackageName());  
+    }
+
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// WINE is the only member, so its value is 0.
+/// </summary>
+public enum PlayerDEBUFFERType
+{
+    WINE,
+
+}
