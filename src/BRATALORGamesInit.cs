@@ -116,7 +116,7 @@ public class BRATALORGamesInit : MonoBehaviour
 		{
 			r-=_AdDataArray.Ads[_index].width;
 
-			if(r<=0)
+			if(r<0)
 				break;
 		}
 

@@ -1,13 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Only the declarations are shown here; nothing in these files reads these enums.
+/// Ad, MyTransfer and BRATALORGamesInit read these enums.
 /// </summary>
 public enum BRATALORAdType
 {
     Banner,
     Full,
     Trigger,
+    Trigger_small,
 }
 public enum MyTransferType
 {
