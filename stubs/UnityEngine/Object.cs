@@ -15,9 +15,9 @@ namespace UnityEngine
 
         public virtual string name { get => objectName; set => objectName = value; }
 
-        /// <summary>A destroyed object counts as false, as in Unity.</summary>
         internal static int NewId() => ++count;
 
+        /// <summary>A destroyed object counts as false, as in Unity.</summary>
         public static implicit operator bool(Object o) => !(o is null) && !o.destroyed;
 
         /// <summary>Copies a prefab or a live object (only GameObjects are copied here).</summary>
