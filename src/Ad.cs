@@ -140,9 +140,16 @@ public class Ad : MonoBehaviour
 		byte[] pngData = result.EncodeToPNG();
 		
 		var _file=getImageLocalFile(data);
-		if(_file!=null)
+		if(_file!=null&&string.IsNullOrEmpty(_www.error))
 			System.IO.File.WriteAllBytes(_file, pngData);
 
+
+		//释放上一张图片
+		if(_Current!=null)
+		{
+			Destroy(_Button.image.sprite.texture);
+			Destroy(_Button.image.sprite);
+		}
 
 		//现在对象赋值
 		_Current=data;
@@ -165,6 +172,13 @@ public class Ad : MonoBehaviour
 			
 			Texture2D result=_www.texture;
 
+
+			//释放上一张图片
+			if(_Current!=null)
+			{
+				Destroy(_Button.image.sprite.texture);
+				Destroy(_Button.image.sprite);
+			}
 
 			//现在对象赋值
 			_Current=data;

@@ -135,6 +135,9 @@ public class BRATALORGamesInit : MonoBehaviour
 		yield return _www;
 		
 		var result=_www.text;
+		//下载失败时拿本地数据
+		if(string.IsNullOrEmpty(result))
+			result=PlayerPrefs.GetString(SmallReptileAd_File);
 
 		if(!string.IsNullOrEmpty(result))
 		{

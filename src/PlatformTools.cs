@@ -16,7 +16,8 @@ public class PlatformTools
 
 	public static string getPackageName()
 	{
-		return Current().Call<string>("getPackageName");
+		var current=Current();
+		return current==null?Application.identifier:current.Call<string>("getPackageName");
 	}
 	
 	public static void OnRateUs()

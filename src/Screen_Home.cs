@@ -45,6 +45,7 @@ public class Screen_Home : MonoBehaviour
     public void Btn_Music()
     {
         PlayerData.CurPlayerData.MusicSwitch = !PlayerData.CurPlayerData.MusicSwitch;
+        PlayerData.CurPlayerData.Save();
         SetMusicButton();
     }
     public void Btn_Role()

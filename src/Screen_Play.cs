@@ -91,6 +91,7 @@ public class Screen_Play : MonoBehaviour
 	/// </summary>
 	private void ResetGame()
 	{
+		GameGlobalVariables.CurVariables.GamePause = false;
 		player.GetComponent<Player>().RESET();
 		Destroy(curLevel);
 		GetLevel();

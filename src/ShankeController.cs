@@ -20,6 +20,7 @@ public class ShankeController : MonoBehaviour {
     private void ShankStateChange()
     {
         shank = !shank;
+        if (!shank) transform.localPosition = localPosition;
     }
 	
 	void Update () {

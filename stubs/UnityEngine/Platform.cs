@@ -126,8 +126,9 @@ namespace UnityEngine
     public class Sprite : Object
     {
         internal Rect rect;
+        public Texture2D texture { get; private set; }
 
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { rect = rect, texture = texture };
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

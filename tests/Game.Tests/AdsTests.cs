@@ -42,7 +42,7 @@ public class AdsTests
     }
 
     [Fact]
-    public void ABrokenConfigFallsBackToTheKeptOneAndImagesComeFromTheCache()
+    public void ABrokenOrMissingConfigFallsBackToTheKeptOneAndOnlyGoodImagesAreCached()
     {
         var game = new Game();
         game.Run("wait 2");
@@ -56,6 +56,12 @@ public class AdsTests
 
         Assert.Matches(@"\n  Ad_Banner \(0\.00, 0\.00, 0\.00\) sprite 6[024]0x100\n", output);
         Assert.Matches(@"open market://details\?id=com\.example\.(blocks|jumper|runner)\n", output);
+
+        foreach (var image in Directory.GetFiles(Path.Combine(game.Data, "ImageCache"))) File.Delete(image);
+        string offline = game.Run("wait 2\nclick Ad_Banner", Directory.CreateTempSubdirectory("www").FullName);
+
+        Assert.Matches(@"open market://details\?id=com\.example\.(blocks|jumper)\n", offline);
+        Assert.Empty(Directory.GetFiles(Path.Combine(game.Data, "ImageCache")));
     }
 
     [Fact]

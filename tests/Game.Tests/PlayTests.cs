@@ -129,10 +129,10 @@ public class PlayTests
     }
 
     [Fact]
-    public void PauseFreezesRunnerAndMonsterGoonResumesAndHomeLeaves()
+    public void PauseFreezesRunnerAndMonsterGoonResumesReplayRestartsAndHomeLeaves()
     {
         string output = new Game(Unlocked).Run(Game.Level(4) + "wait 1\nlook\ntap\nwait 0.5\nclick Btn_Pause\nlook\nwait 1\nlook\n"
-            + "click Btn_Goon\nlook\nclick Btn_Pause\nclick Btn_Replay\nlook\ntap\nclick Btn_Pause\nclick Btn_Home\nwait 0.1");
+            + "click Btn_Goon\nlook\nclick Btn_Pause\nclick Btn_Replay\nlook\ntap\nwait 1\nlook\nclick Btn_Pause\nclick Btn_Home\nwait 0.1");
 
         Assert.Contains("  Monster (14.25, 1.25, 5.00)\n", output);
         Assert.Contains("  Menu_Pause (0.00, 0.00, 0.00)\n", output);
@@ -143,6 +143,7 @@ public class PlayTests
         Assert.EndsWith("animator RUN\n", paused[6]);
         Assert.Contains("\nRolePlay0 (0.50, 1.00, -2.00) animator idle@loop\n", output);
         Assert.Contains("text \"Level  4\"\n", output);
+        Assert.Contains("\nRolePlay0 (6.08, 0.75, 10.00) animator RUN\n", output);
         Assert.EndsWith("scene Home\nplay MUSIC_HOME\n2\n", output);
     }
 }

@@ -57,7 +57,7 @@ public class RoleLevelTests
             + "    2 (360.00, 740.00, 8.00)\n      Text (360.00, 740.00, 8.00) text \"2\"\n      Stars (360.00, 740.00, 8.00)\n"
             + "        WHITE (360.00, 740.00, 8.00)\n    3 (460.00, 740.00, 8.00) not interactable\n      Text (460.00, 740.00, 8.00) text \"3\"\n    4", output);
         Assert.Contains("  Btn_prev (0.00, 0.00, 0.00) not interactable\n", output);
-        Assert.DoesNotContain("  Btn_Role (0.00, 0.00, 0.00)", output);
+        Assert.Matches(@"\n  Btn_Role \((?!0\.00, 0\.00, 0\.00\))", output);
         Assert.Contains("  Text_coin_count (0.00, 0.00, 0.00) text \"10\"", output);
         Assert.Matches(@"\nRoleShow0 \(-1\.\d\d, 0\.00, 0\.\d\d\) animator WALK\n", output);
         Assert.Contains("  Btn_next (0.00, 0.00, 0.00) not interactable\n", output);
