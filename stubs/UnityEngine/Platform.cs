@@ -91,7 +91,7 @@ namespace UnityEngine
     /// <summary>http://HOST/PATH reads HOST/PATH (url-decoded) under the host's --www folder; file:// reads the file.</summary>
     public class WWW
     {
-        public readonly byte[] bytes = new byte[0];
+        readonly byte[] bytes = new byte[0];
         public readonly string error;
 
         public WWW(string url)

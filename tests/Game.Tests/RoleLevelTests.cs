@@ -70,8 +70,9 @@ public class RoleLevelTests
     public void LevelButtonOpensThatLevelAndBackGoesHome()
     {
         var game = new Game("""{"LevelDatas":[{"Unlock":true},{"Unlock":true}]}""");
-        Assert.Contains("play AUDIO_SELECT_LEVEL\nscene Play\n", game.Run(Game.Level(2) + "look"));
-        Assert.Contains("text \"Level  2\"", game.Run(Game.Level(2) + "look"));
+        string output = game.Run(Game.Level(2) + "look");
+        Assert.Contains("play AUDIO_SELECT_LEVEL\nscene Play\n", output);
+        Assert.Contains("text \"Level  2\"", output);
 
         Assert.EndsWith("scene Home\n0\n", game.Run("wait 0.1\nclick Btn_Play\nwait 0.1\nclick Btn_Back\nwait 0.1"));
     }
