@@ -117,7 +117,11 @@ namespace UnityEngine
                 if (component is MonoBehaviour b && b.awoken) Send(b, "OnDestroy");
                 return;
             }
-            var go = (GameObject)target;
+            if (!(target is GameObject go))
+            {
+                target.destroyed = true;
+                return;
+            }
             foreach (var child in go.transform.children.ToList()) Kill(child.gameObject);
             foreach (var b in go.components.OfType<MonoBehaviour>())
                 if (b.awoken) Send(b, "OnDestroy");

@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Text.Json.Nodes;
+using Xunit;
 
 /// <summary>The game as a player starts it: the built host in a fresh process, with its own data folder.</summary>
 sealed class Game
@@ -47,6 +48,7 @@ sealed class Game
         host.StandardInput.Close();
         string output = host.StandardOutput.ReadToEnd();
         host.WaitForExit();
+        Assert.Equal(0, host.ExitCode);
         return output;
     }
 
