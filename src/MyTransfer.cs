@@ -84,7 +84,7 @@ public class MyTransfer : MonoBehaviour {
 	public void PlayEffect()
 	{
 		//传送完成粒子
-		var _particle=(GameObject)Instantiate(Particle);
+		var _particle=Instantiate(Particle);
 		_particle.transform.position=this.transform.position;
 
 		Destroy(_particle,2);

@@ -152,7 +152,7 @@ public class Player : MonoBehaviour
             Debuffers[0].time = ResourceManager.instance.DEBUFFER_WINE_TIME;
             if (_debuffer_wine_effect == null)
             {
-                _debuffer_wine_effect = Instantiate(ResourceManager.instance.DEBUFFER_WINE_EFFECT) as GameObject;
+                _debuffer_wine_effect = Instantiate(ResourceManager.instance.DEBUFFER_WINE_EFFECT);
                 _debuffer_wine_effect.transform.parent = transform;
                 _debuffer_wine_effect.transform.localPosition = new Vector3(0, .5f, 0);
             }

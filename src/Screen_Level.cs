@@ -124,7 +124,7 @@ public class Screen_Level : MonoBehaviour
 
         for (int i = 0; i < count; i++)
         {
-            Button btn = (Instantiate(LevelButton) as GameObject).GetComponent<Button>();
+            Button btn = Instantiate(LevelButton).GetComponent<Button>();
 
             btn.transform.parent = LEVELS;
             btn.transform.name = (i + 1).ToString();
