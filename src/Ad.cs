@@ -37,7 +37,7 @@ public class Ad : MonoBehaviour
 	/// </summary>
 	private Button _Button;
 	//是否已经初始化
-	private bool inied;
+	private bool initialized;
 	//刷新时间
 	private float RefreshTime=30f;
 
@@ -89,7 +89,7 @@ public class Ad : MonoBehaviour
 			return;
 		}
 		
-		inied=true;
+		initialized=true;
 	}
 
 	/// <summary>
@@ -210,7 +210,7 @@ public class Ad : MonoBehaviour
 
 	private void OnEnable()
 	{
-			if(!inied)
+			if(!initialized)
 					Init();
 
 			//刷新广告
