@@ -31,8 +31,7 @@ public class GameGlobalVariables {
             var _roleData = PlayerData.CurPlayerData.RoleDatas.First(p => p.Unlock == false);
             if (_roleData != null)
             {
-                var _price = _roleData.Price;
-                if (PlayerData.CurPlayerData.HeartCount >= _price)
+                if (PlayerData.CurPlayerData.HeartCount >= _roleData.Price)
                 {
                     return true;
                 }

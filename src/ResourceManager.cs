@@ -65,7 +65,7 @@ public class ResourceManager : MonoBehaviour
                 RoleData roleData = new RoleData()
                 {
                     Price = ROLES_PRICES[i],
-                    Unlock = (i == 0) ? true : false,
+                    Unlock = i == 0,
                     Speed = ROLES_SPEED[i],
                     Name = ROLES_NAMES[i]
 
@@ -87,7 +87,7 @@ public class ResourceManager : MonoBehaviour
                     StarCount = 0,
                     TimeLimit = LEVLE_TIME_LIMIT[i],
                     HeartCount = LEVLE_HEART_COUNT[i],
-                    Unlock = (i == 0) ? true : false
+                    Unlock = i == 0
                 };
                 PlayerData.CurPlayerData.LevelDatas.Add(levelData);
             }
